@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 
@@ -7,6 +9,92 @@ namespace WebUpdateE
     
     internal sealed partial class mdlCommon
     {
+        /// <summary>
+        /// The settings of the current subject, filled by ReadRegistry.
+        /// </summary>
+        public struct MY_SUBJECT
+        {
+            public string sInstallDirMain;
+            public string sSubjectNameEN;
+            public string sSubjectNameJP;
+            public string sInitInstallDir;
+            public string sDatabaseDir;
+            public string sInitTempDir;
+            public string sInitTempDrive;
+            public string[] sDataDir;
+            public string sSourceDir;
+            public string sDefTemplate;
+            public string sZenbunKensakuPreView;
+            public string sInstallFlag;
+            public bool b2000;
+            public bool b2001;
+            public bool b2002;
+            public bool b2003;
+            public bool b2004;
+            public bool b2005;
+            public bool b2006;
+            public bool b2007;
+            public bool b2008;
+            public bool b2009;
+            public bool b2010;
+            public string sTestMakeOption;
+            public string sTestMakeHistory;
+            public int iTestMakeOrder;
+            public string sTestOutPutInfo;
+            public string sInitWpApp;
+            public int iUpdateMode;
+            public string sUpdateFile;
+            public string sCompanyName;
+            public string sProductName;
+            public string sProductVersion;
+            public string sUserName;
+            public string sRegKey;
+            public string sSerialKey;
+            public string sUserLevel;
+            public DateTime dtInstallDate;
+            public bool bEnableRegDialog;
+            public bool bEnableNendoDialog;
+        }
+
+        /// <summary>
+        /// The year boxes of the option window.
+        /// </summary>
+        public struct SET_OPTION
+        {
+            public CheckBox chk2000;
+            public CheckBox chk2001;
+            public CheckBox chk2002;
+            public CheckBox chk2003;
+            public CheckBox chk2004;
+            public CheckBox chk2005;
+            public CheckBox chk2006;
+            public CheckBox chk2007;
+            public CheckBox chk2008;
+            public CheckBox chk2009;
+        }
+
+        public const string FORMAT_DATETIME = "yyyy/MM/dd HH:mm:ss";
+        public const string MSGTTL_ERR = "エラー";
+
+        public static MY_SUBJECT strctMySubject;
+
+        public static bool pb_bUseProxy;
+        public static string pb_sProxyURL;
+        public static string pb_sProxyPort;
+        public static bool pb_bRefNone2000;
+        public static bool pb_bRefNone2001;
+        public static bool pb_bRefNone2002;
+        public static bool pb_bRefNone2003;
+        public static bool pb_bRefNone2004;
+        public static bool pb_bRefNone2005;
+        public static bool pb_bRefNone2006;
+        public static bool pb_bRefNone2007;
+        public static bool pb_bRefNone2008;
+        public static bool pb_bRefNone2009;
+        public static bool pb_bRefNone2010;
+
+        // The values remembered by SetRegValueUAC until they are saved: key, value name, value.
+        private static List<string[]> m_lstRegValue = new List<string[]>();
 
         /// <summary>
         /// Loads every setting of the current subject into strctMySubject and the pb_ fields.
@@ -227,6 +315,96 @@ namespace WebUpdateE
                 Interaction.MsgBox("(ReadRegistry)エラー：" + Conversions.ToString(Information.Err().Number) + "\r\n" + Information.Err().Description);
                 ProjectData.ClearProjectError();
             }
+        }
+
+        /// <summary>
+        /// Starts the program: the subject's English and Japanese names come from the first two
+        /// arguments, its settings are loaded, and the option window opens with one box a year.
+        /// When the window loads, the settings of older editions are offered for carry-over.
+        /// </summary>
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            strctMySubject.sSubjectNameEN = args.Length > 0 ? args[0] : "";
+            strctMySubject.sSubjectNameJP = args.Length > 1 ? args[1] : "";
+            ReadRegistry();
+
+            var frmOption = new Form();
+            var typOption = new SET_OPTION();
+            typOption.chk2000 = AddYearBox(frmOption, 2000, strctMySubject.b2000);
+            typOption.chk2001 = AddYearBox(frmOption, 2001, strctMySubject.b2001);
+            typOption.chk2002 = AddYearBox(frmOption, 2002, strctMySubject.b2002);
+            typOption.chk2003 = AddYearBox(frmOption, 2003, strctMySubject.b2003);
+            typOption.chk2004 = AddYearBox(frmOption, 2004, strctMySubject.b2004);
+            typOption.chk2005 = AddYearBox(frmOption, 2005, strctMySubject.b2005);
+            typOption.chk2006 = AddYearBox(frmOption, 2006, strctMySubject.b2006);
+            typOption.chk2007 = AddYearBox(frmOption, 2007, strctMySubject.b2007);
+            typOption.chk2008 = AddYearBox(frmOption, 2008, strctMySubject.b2008);
+            typOption.chk2009 = AddYearBox(frmOption, 2009, strctMySubject.b2009);
+            frmOption.ClientSize = new System.Drawing.Size(120, 10 * 24 + 16);
+            frmOption.Load += (sender, e) => GetOldXamDataDir(ref typOption);
+            Application.Run(frmOption);
+        }
+
+        private static CheckBox AddYearBox(Form frmOwner, int iYear, bool bChecked)
+        {
+            var chkYear = new CheckBox();
+            chkYear.Text = Conversions.ToString(iYear);
+            chkYear.Checked = bChecked;
+            chkYear.SetBounds(8, 8 + (iYear - 2000) * 24, 100, 24);
+            frmOwner.Controls.Add(chkYear);
+            return chkYear;
+        }
+
+        /// <summary>
+        /// Keeps values to be saved under the current subject's key and saves them together.
+        /// With bClear true, every remembered value is forgotten. With bClear false and a value
+        /// name, that value is remembered for the key of HKEY_LOCAL_MACHINE (bLocalMachine true)
+        /// or HKEY_CURRENT_USER, below sSubKey when it is not empty. With bClear false and an
+        /// empty name, every remembered value is written, and the result tells whether all were.
+        /// </summary>
+        public static bool SetRegValueUAC(bool bClear, bool bLocalMachine, string sSubKey, string sName, string sValue)
+        {
+            if (bClear)
+            {
+                m_lstRegValue.Clear();
+                return true;
+            }
+
+            if (Operators.CompareString(sName, "", false) != 0)
+            {
+                var sKey = Conversions.ToString(Interaction.IIf(bLocalMachine, "HKEY_LOCAL_MACHINE", "HKEY_CURRENT_USER")) + @"\SOFTWARE\LANRILOR\XAM2010\" + strctMySubject.sSubjectNameEN;
+                if (Operators.CompareString(sSubKey, "", false) != 0)
+                {
+                    sKey = sKey + @"\" + sSubKey;
+                }
+                m_lstRegValue.Add(new string[] { sKey, sName, sValue });
+                return true;
+            }
+
+            var bResult = true;
+            foreach (var sRegValue in m_lstRegValue)
+            {
+                try
+                {
+                    WebUpdateE.My.MyProject.Computer.Registry.SetValue(sRegValue[0], sRegValue[1], sRegValue[2]);
+                }
+                catch (Exception ex)
+                {
+                    ProjectData.SetProjectError(ex);
+                    bResult = false;
+                    ProjectData.ClearProjectError();
+                }
+            }
+            return bResult;
+        }
+
+        /// <summary>
+        /// Tells whether the question-data folder sDataDir, set for the year lngVersion, exists.
+        /// </summary>
+        public static bool IsExistDataDir(ref long lngVersion, ref string sDataDir)
+        {
+            return System.IO.Directory.Exists(sDataDir);
         }
     }
 }
