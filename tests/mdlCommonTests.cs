@@ -23,7 +23,6 @@ namespace WebUpdateE.Tests
             Directory.CreateDirectory(m_sDataRoot);
             mdlCommon.strctMySubject = new mdlCommon.MY_SUBJECT();
             mdlCommon.strctMySubject.sSubjectNameEN = SUBJECT;
-            mdlCommon.pb_bRefNone2005 = false;
         }
 
         public void Dispose()
@@ -49,9 +48,9 @@ namespace WebUpdateE.Tests
             Registry.SetValue(@"HKEY_CURRENT_USER\" + ROOT + @"XAM2010\" + SUBJECT, sName, sValue);
         }
 
-        private static object GetSaved(string sName)
+        private static object GetSaved(string sName, string sSubKey = "")
         {
-            return Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + ROOT + @"XAM2010\" + SUBJECT, sName, null);
+            return Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + ROOT + @"XAM2010\" + SUBJECT + sSubKey, sName, null);
         }
 
         private static void ReadRegistry()
@@ -72,9 +71,10 @@ namespace WebUpdateE.Tests
             tmrAnswer.Tick += (sender, e) =>
             {
                 var lstOpen = Application.OpenForms.Cast<Form>().ToList();
-                if (lstOpen.Any(frmOpen => frmOpen.GetType() != typeof(Form)))
+                var lstOpenBoxes = lstOpen.Where(frmOpen => frmOpen.GetType() != typeof(Form)).ToList();
+                if (lstOpenBoxes.Count > 0)
                 {
-                    foreach (var frmBox in lstOpen.Where(frmOpen => frmOpen.GetType() != typeof(Form)))
+                    foreach (var frmBox in lstOpenBoxes)
                     {
                         lstBoxes.Add(frmBox);
                         frmBox.DialogResult = dlgAnswer;
@@ -122,14 +122,14 @@ namespace WebUpdateE.Tests
             Assert.Single(lstBoxes);
             Assert.Equal(new[] { "2001", "2003" }, lstTicked);
             Assert.Equal(sDir2003, GetSaved("DataDir03"));
-            Assert.NotNull(Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + ROOT + @"XAM2010\" + SUBJECT + @"\INFO", "INSTDATE", null));
+            Assert.NotNull(GetSaved("INSTDATE", @"\INFO"));
         }
 
         [Fact]
         public void ReadRegistry_WritesAMissingInstallDateBackAndReadsItNextTime()
         {
             ReadRegistry();
-            var sStored = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + ROOT + @"XAM2010\" + SUBJECT + @"\INFO", "INSTDATE", null);
+            var sStored = (string)GetSaved("INSTDATE", @"\INFO");
             Assert.Equal(mdlCommon.strctMySubject.dtInstallDate.ToString(mdlCommon.FORMAT_DATETIME), sStored);
 
             mdlCommon.strctMySubject.dtInstallDate = DateTime.MinValue;
@@ -137,7 +137,7 @@ namespace WebUpdateE.Tests
             ReadRegistry();
 
             Assert.Equal(sStored, mdlCommon.strctMySubject.dtInstallDate.ToString(mdlCommon.FORMAT_DATETIME));
-            Assert.Equal(sStored, Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + ROOT + @"XAM2010\" + SUBJECT + @"\INFO", "INSTDATE", null));
+            Assert.Equal(sStored, GetSaved("INSTDATE", @"\INFO"));
         }
 
         [Fact]
@@ -148,6 +148,7 @@ namespace WebUpdateE.Tests
             SetCurrentUser("IndexSelect", "");
             SetLocalMachine("XAM2010", "DataDir05", Path.Combine(m_sDataRoot, "missing"));
             SetLocalMachine("XAM2010", "DataDir06", NewDataDir("2006"));
+            mdlCommon.pb_bRefNone2005 = false;
             mdlCommon.pb_bRefNone2006 = false;
 
             ReadRegistry();
