@@ -1,12 +1,7 @@
 using System;
-using System.Runtime.CompilerServices;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.Data;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using System.Xml.Serialization;
-using Regex = System.Text.RegularExpressions;
 
 namespace WebUpdateE
 {
