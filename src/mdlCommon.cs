@@ -309,9 +309,9 @@ namespace WebUpdateE
                 sTmp = Conversions.ToString(Operators.ConcatenateObject("", WebUpdateE.My.MyProject.Computer.Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\LANRILOR\XAM2010\" + strctMySubject.sSubjectNameEN, "EnableNendoDialog", "")));
                 strctMySubject.bEnableNendoDialog = Conversions.ToBoolean(Interaction.IIf(Operators.CompareString(sTmp, "", false) != 0, Operators.CompareString("true", sTmp.ToLower(), false) == 0, true));
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex3);
+                ProjectData.SetProjectError(ex);
                 Interaction.MsgBox("(ReadRegistry)エラー：" + Conversions.ToString(Information.Err().Number) + "\r\n" + Information.Err().Description);
                 ProjectData.ClearProjectError();
             }
