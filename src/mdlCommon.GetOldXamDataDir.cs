@@ -17,7 +17,6 @@ namespace WebUpdateE
 		/// </summary>
 		public static bool GetOldXamDataDir(ref mdlCommon.SET_OPTION typObject)
 		{
-			bool result;
 			try
 			{
 				// A user level that is Nothing skips the whole carry-over and still returns true.
@@ -40,16 +39,11 @@ namespace WebUpdateE
 						{
 							// Nothing to inherit, so this counts as success and the form is left
 							// as it was.
-							result = true;
-							return result;
+							return true;
 						}
-						// The DialogResult is cast to int and then carried as a string, so the
-						// next test compares it as a number.
-						string left = Conversions.ToString((int)MessageBox.Show("Xam2002/2003/2004/2005/2006/2007/2008/2009の問題データフォルダ設定を継承しますか？", "Xam2010" + strctMySubject.sSubjectNameJP + "　メッセージ", MessageBoxButtons.YesNo, MessageBoxIcon.Question));
-						// 7 is the numeric value of DialogResult.No. Any answer other than No goes
-						// ahead with the carry-over. The dialog only offers Yes and No, so that
-						// means Yes.
-						if (Conversions.ToDouble(left) != 7.0)
+						// Any answer other than No goes ahead with the carry-over. The dialog only
+						// offers Yes and No, so that means Yes.
+						if (MessageBox.Show("Xam2002/2003/2004/2005/2006/2007/2008/2009の問題データフォルダ設定を継承しますか？", "Xam2010" + strctMySubject.sSubjectNameJP + "　メッセージ", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.No)
 						{
 							// Called with its first flag set before any DataDir value is written.
 							// The same call with the same arguments is made again after the final
@@ -693,21 +687,18 @@ namespace WebUpdateE
 				// ends up here. Writes made before the exception are not undone, and the boxes
 				// ticked so far stay ticked.
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				// Shows the VB error number and description recorded by SetProjectError, together
 				// with the method name, in a plain OK box with the default title.
 				Interaction.MsgBox("(GetOldXamDataDir)エラー：" + Conversions.ToString(Information.Err().Number) + "\r\n" + Information.Err().Description, MsgBoxStyle.OkOnly, null);
 				// This is the only path that returns false. Callers cannot tell it apart from a
 				// non-admin user by anything other than this result, because both leave some or
 				// all of the work undone.
-				result = false;
 				ProjectData.ClearProjectError();
-				return result;
+				return false;
 			}
 			// Reached when the user declines, when the level is not admin, when the level is
 			// Nothing, or after the carry-over finishes, even if the save at the end failed.
-			result = true;
-			return result;
+			return true;
 		}
 	}
 }
